@@ -16,16 +16,14 @@ public class PauseMenuManager : MonoBehaviour
 
     public void loadMainMenu()
     {
-        // timeScale is not reset here. If the game was paused, the main menu starts at 0 unless
-        // something else restores it.
+        Time.timeScale = 1f;
         SceneManager.LoadScene("MainMenu");
         System.GC.Collect();
     }
 
     public void reloadLevel()
     {
-        // timeScale is not reset here either, so a reload from pause keeps the scale at 0 unless
-        // restored elsewhere.
+        Time.timeScale = 1f;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         System.GC.Collect();
         // This runs after LoadScene is requested, but the load happens at end of frame, so the

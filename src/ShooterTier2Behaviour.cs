@@ -7,16 +7,6 @@ public class ShooterTier2Behaviour : ShooterBehaviour
 {
     private int i;
     
-    /// <summary>
-    /// Replaces the base Start, so the base Start never runs; anim and healthBar stay unset here.
-    /// </summary>
-    void Start()
-    {
-        enemySprite = GetComponent<SpriteRenderer>();
-        player = GameObject.Find("Player");
-        source = GetComponent<AudioSource>();
-
-    }
 
     // Update is called once per frame
     void Update()
