@@ -26,7 +26,7 @@ public static class Play
 
     public static void Run(float seconds)
     {
-        for (float t = 0; t < seconds; t += Host.frameTime) Step();
+        for (int frame = (int)Math.Round(seconds / Host.frameTime); frame > 0; frame--) Step();
     }
 
     public static void Click()

@@ -312,7 +312,7 @@ public static class Scenes
         GameObject enemy = Enemy(name, position, true);
         ShooterBehaviour shooter = tier2 ? With<ShooterTier2Behaviour>(enemy) : With<ShooterBehaviour>(enemy);
         shooter.monsterCurrentRoom = room;
-        shooter.lineOfSight = 15;
+        shooter.lineOfSight = 30;
         shooter.myLayerMaskPlayer = PlayerMask;
         shooter.myLayerMaskObstructions = WallMask;
         shooter.explosion = Effect("EnemyExplosion");
@@ -327,7 +327,7 @@ public static class Scenes
         GameObject enemy = Enemy(name, position, false);
         WasabiBehaviour wasabi = With<WasabiBehaviour>(enemy);
         wasabi.monsterCurrentRoom = room;
-        wasabi.lineOfSight = 15;
+        wasabi.lineOfSight = 30;
         wasabi.myLayerMaskPlayer = PlayerMask;
         wasabi.myLayerMaskObstructions = WallMask;
         wasabi.bomb = Bomb();
@@ -343,6 +343,7 @@ public static class Scenes
         GameObject bomb = Box(Make("Bomb", Vector3.zero), 0.4f, 0.4f);
         With<SpriteRenderer>(bomb);
         BombBehaviour behaviour = With<BombBehaviour>(bomb);
+        behaviour.bombFallSpeed = 12f;
         GameObject blast = Box(Make("BombExplosion", Vector3.zero), 1.5f, 1.5f);
         With<DestroyBombParticles>(blast);
         behaviour.kablooie = Host.Prefab(blast);
@@ -355,7 +356,7 @@ public static class Scenes
         GameObject enemy = Enemy(name, position, true);
         GliderBehaviour glider = With<GliderBehaviour>(enemy);
         glider.monsterCurrentRoom = room;
-        glider.lineOfSight = 15;
+        glider.lineOfSight = 30;
         glider.maxTravelTime = 1f;
         glider.maskPlayer = PlayerMask;
         glider.maskShield = WallMask;

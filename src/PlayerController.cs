@@ -652,8 +652,9 @@ public class PlayerController : MonoBehaviour
         deathTime += Time.deltaTime;
 
         isControllable = false;
-        // Restores normal time in case death happened while aiming in slow motion.
-        Time.timeScale = 1;
+        // Restores normal time in case death happened while aiming in slow motion; at zero health
+        // the lose screen keeps time stopped.
+        if (UIManager.playerHealth > 0) Time.timeScale = 1;
 
         if(deathTime < .1) {
 
