@@ -18,6 +18,16 @@ public class EnemyTests : World
         return bullet;
     }
 
+    /// <summary>The boss level with the player in the boss room.</summary>
+    static WasabiBossScript BossRoom(float launchingCooldown = 3f)
+    {
+        Start("TestLevel");
+        WasabiBossScript boss = Find("WasabiBoss").GetComponent<WasabiBossScript>();
+        boss.launchingCooldown = launchingCooldown;
+        Put(Player.gameObject, 14, 0.3f);
+        return boss;
+    }
+
     [Fact]
     public void Job12_Shooter()
     {
@@ -62,7 +72,6 @@ public class EnemyTests : World
         Assert.Equal(3, angles.Length);
         Assert.Equal(10, angles[1] - angles[0], 2);
         Assert.Equal(10, angles[2] - angles[1], 2);
-        Assert.Empty(Host.errors);
     }
 
     [Fact]
@@ -191,10 +200,7 @@ public class EnemyTests : World
     [Fact]
     public void Job18_WasabiBoss()
     {
-        Start("TestLevel");
-        WasabiBossScript boss = Find("WasabiBoss").GetComponent<WasabiBossScript>();
-        boss.launchingCooldown = 1f;
-        Put(Player.gameObject, 14, 0.3f);
+        WasabiBossScript boss = BossRoom(1f);
         RunUntil(() => boss.transform.position.y < 2.4f, 2);
         Assert.InRange(boss.transform.position.y, 2.1f, 2.4f);
         Play.Run(0.1f);
@@ -211,9 +217,7 @@ public class EnemyTests : World
     [Fact]
     public void BossRules_TouchHurtsOnlyWhileFalling()
     {
-        Start("TestLevel");
-        WasabiBossScript boss = Find("WasabiBoss").GetComponent<WasabiBossScript>();
-        Put(Player.gameObject, 14, 0.3f);
+        WasabiBossScript boss = BossRoom();
         RunUntil(() => boss.transform.position.y < 2.4f, 2);
         Play.Run(0.2f);
         Put(Player.gameObject, 19.4f, 2.3f);
@@ -229,10 +233,7 @@ public class EnemyTests : World
     [Fact]
     public void Job19_SpawnedMinions()
     {
-        Start("TestLevel");
-        WasabiBossScript boss = Find("WasabiBoss").GetComponent<WasabiBossScript>();
-        boss.launchingCooldown = 0.2f;
-        Put(Player.gameObject, 14, 0.3f);
+        WasabiBossScript boss = BossRoom(0.2f);
         RunUntil(() => Host.Objects.Any(o => o.name.StartsWith("Spawned")), 3);
         GameObject minion = Host.Objects.First(o => o.name.StartsWith("Spawned"));
         SpawnedBehaviour spawned = minion.GetComponent<SpawnedBehaviour>();

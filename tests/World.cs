@@ -5,8 +5,8 @@ using Xunit;
 // The engine's world is one: the tests run one at a time, each from a fresh world.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts each test from a fresh world, with the example's scenes.</summary>
-public abstract class World
+/// <summary>Starts each test from a fresh world, with the example's scenes, and fails it if a script threw.</summary>
+public abstract class World : System.IDisposable
 {
     protected World()
     {
@@ -16,6 +16,9 @@ public abstract class World
         UIManager.damaged = UIManager.heal = UIManager.healthDamaged = UIManager.healthCheatActivated = false;
         RoomManager.currentRoomNumber = 0;
     }
+
+    /// <summary>No script threw while the test played.</summary>
+    public void Dispose() => Assert.Empty(Host.errors);
 
     protected static PlayerController Player => PlayerController.PlayerControllerInstance;
 

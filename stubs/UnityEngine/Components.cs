@@ -70,7 +70,7 @@ namespace UnityEngine
         public static float volume = 1f;
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {
@@ -110,7 +110,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
     }
 
-    public enum KeyCode { None, Alpha1, Alpha2, H, Escape }
+    public enum KeyCode { Alpha1, Alpha2, H, Escape }
 
     /// <summary>What the host set for the frame.</summary>
     public static class Input

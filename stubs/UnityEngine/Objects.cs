@@ -208,8 +208,6 @@ namespace UnityEngine
             set => localPos = parentTransform == null ? value : Divide(Turn(value - parentTransform.position, -parentTransform.WorldAngle), parentTransform.WorldScale);
         }
 
-        public Vector3 localPosition { get => localPos; set => localPos = value; }
-
         public Vector3 eulerAngles
         {
             get => new Vector3(0, 0, Wrap(WorldAngle));

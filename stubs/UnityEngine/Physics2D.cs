@@ -27,17 +27,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A body of mass 1, with no gravity, moved by its velocity each frame.</summary>
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1f;
         internal Vector2 force;
 
         public void AddForce(Vector2 force) => this.force += force;
 
         internal void Step(float deltaTime)
         {
-            velocity += force / mass * deltaTime;
+            velocity += force * deltaTime;
             force = Vector2.zero;
             transform.position += (Vector3)(velocity * deltaTime);
         }
