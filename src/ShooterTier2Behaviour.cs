@@ -6,7 +6,6 @@ using UnityEngine;
 public class ShooterTier2Behaviour : ShooterBehaviour
 {
     private int i;
-    
 
     // Update is called once per frame
     void Update()
