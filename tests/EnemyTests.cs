@@ -18,6 +18,15 @@ public class EnemyTests : World
         return bullet;
     }
 
+    /// <summary>Room 2 counts one enemy fewer; the enemy fades out and is parked at the graveyard.</summary>
+    static void KilledInRoom2(GameObject enemy)
+    {
+        Assert.Equal(3, Left[1]);
+        Play.Run(1.2f);
+        Assert.False(enemy.activeSelf);
+        Assert.Equal(enemy.GetComponent<EnemyBehaviour>().graveYardPosition, enemy.transform.position);
+    }
+
     /// <summary>The boss level with the player in the boss room.</summary>
     static WasabiBossScript BossRoom(float launchingCooldown = 3f)
     {
@@ -127,9 +136,7 @@ public class EnemyTests : World
         RunUntil(() => UIManager.damaged, 3);
         Play.Step();
         Assert.Equal(2, UIManager.playerHealth);
-        Assert.Equal(3, Left[1]);
-        Play.Run(1.2f);
-        Assert.False(glider.activeSelf);
+        KilledInRoom2(glider);
     }
 
     [Fact]
@@ -142,9 +149,7 @@ public class EnemyTests : World
         Play.Run(3.1f);
         Assert.Contains(Host.Objects, o => o.name == "Bomb(Clone)" && o.transform.parent == wasabi.transform);
         Play.Dash(new Vector2(27, 7.3f), 3.5f);
-        Assert.Equal(3, Left[1]);
-        Play.Run(1.2f);
-        Assert.False(wasabi.gameObject.activeSelf);
+        KilledInRoom2(wasabi.gameObject);
     }
 
     [Fact]
@@ -265,9 +270,7 @@ public class EnemyTests : World
         Assert.InRange(bar.healthBar.transform.localScale.x, 0.3f, 0.34f);
         Put(dummy, 1, 0.5f);
         Assert.Equal(0, bar.healthBar.transform.localScale.x);
-        Assert.Equal(3, Left[1]);
-        Play.Run(1.2f);
-        Assert.False(dummy.activeSelf);
+        KilledInRoom2(dummy);
     }
 
     [Fact]
