@@ -38,11 +38,7 @@ namespace UnityEngine
         /// <summary>Empties the world and sets the engine's own state back, keeping the scenes.</summary>
         public static void Reset()
         {
-            foreach (GameObject o in objects.ToArray()) MarkDestroyed(o);
-            objects.Clear();
-            timed.Clear();
-            doomed.Clear();
-            touching.Clear();
+            ClearWorld();
             errors.Clear();
             sceneToBuild = activeScene = null;
             Time.timeScale = 1f;
@@ -136,15 +132,21 @@ namespace UnityEngine
         {
             string name = sceneToBuild;
             sceneToBuild = null;
+            ClearWorld();
+            building = true;
+            try { scenes[name](); }
+            finally { building = false; }
+            foreach (GameObject o in objects.ToArray()) Awaken(o);
+        }
+
+        /// <summary>Destroys every object of the scene, with the destroys and contacts pending.</summary>
+        static void ClearWorld()
+        {
             foreach (GameObject o in objects.ToArray()) MarkDestroyed(o);
             objects.Clear();
             timed.Clear();
             doomed.Clear();
             touching.Clear();
-            building = true;
-            try { scenes[name](); }
-            finally { building = false; }
-            foreach (GameObject o in objects.ToArray()) Awaken(o);
         }
 
         /// <summary>Awake for the scripts of an active object and its children that have not had it.</summary>
