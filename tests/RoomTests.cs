@@ -42,6 +42,10 @@ public class RoomTests : World
         Put(Player.gameObject, 58.5f, 1.5f);
         Play.Step();
         Assert.True(Find("WinPanel").activeSelf);
+        Host.mouseDown = true;
+        Play.Run(0.5f);
+        Host.mouseDown = false;
+        Play.Step();
         Assert.Equal(0f, Time.timeScale);
     }
 
@@ -52,6 +56,13 @@ public class RoomTests : World
         Assert.Equal("x 1", Counter);
         Put(Find("Shooter"), 1, 0.5f);
         Play.Step();
+        Assert.Equal("x 0", Counter);
+
+        // Respawned in room 1 after the door to room 2, the count is room 1's again.
+        Put(Player.gameObject, 18.5f, 1.5f);
+        RunUntil(() => !RoomTransistion.instance.setPlayerTransition);
+        UIManager.damaged = true;
+        Play.Run(2f);
         Assert.Equal("x 0", Counter);
     }
 
