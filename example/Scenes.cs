@@ -318,7 +318,8 @@ public static class Scenes
         shooter.explosion = Effect("EnemyExplosion");
         shooter.slashSprite = Effect("SlashMark");
         shooter.audioClip = Clips("hurt", "shoot");
-        shooter.shield = Shield(enemy);
+        // The tier-2 shooter has no shield timer, so it has no shield.
+        if (!tier2) shooter.shield = Shield(enemy);
         return enemy;
     }
 

@@ -52,6 +52,8 @@ public class BulletBehaviour : MonoBehaviour
     {
         if (!settedPosition)
         {
+            // Each flight starts at age zero, however the last one ended.
+            time = 0.0f;
             settedPosition = true;
         }
         // Force is added every frame, so the bullet keeps accelerating along its facing until it

@@ -306,6 +306,8 @@ public class PlayerController : MonoBehaviour
             slashParticleEffect.transform.position = new Vector3(150,150,150);
 
             playerIsCharging = false;
+            // Each charge starts from zero, whether or not this release dashes.
+            chargingTime = 0;
 
             endPosChildSR.color = new Vector4(255,255,255,0);
             vignetteSR.color = new Color(255, 255, 255, 0);
@@ -577,6 +579,7 @@ public class PlayerController : MonoBehaviour
                 transform.parent = hit_Right.collider.transform;
             }
             objectPlayerTouch = hit_Right.collider.gameObject;
+            touchYPoint = hit_Right.transform.position.y - (hit_Right.collider.bounds.size.y/2);
             playerWallStick = true;
             TopOrSlide = true;
 
@@ -599,6 +602,7 @@ public class PlayerController : MonoBehaviour
                 transform.parent = hit_Left.collider.transform;
             }
             objectPlayerTouch = hit_Left.collider.gameObject;
+            touchYPoint = hit_Left.transform.position.y - (hit_Left.collider.bounds.size.y/2);
             playerWallStick = true;
             TopOrSlide = true;
 

@@ -30,6 +30,7 @@ public class UIManager : MonoBehaviour
         playerHealth = 3;
         damaged = false;
         damagable = true;
+        healthDamaged = false;
         source = GetComponent<AudioSource>();
     }
 
@@ -66,14 +67,15 @@ public class UIManager : MonoBehaviour
             heal = false;
         }
 
-        // These debug keys jump straight to a level without resetting timeScale.
         if(Input.GetKeyDown(KeyCode.Alpha1))
         {
+            Time.timeScale = 1;
             SceneManager.LoadScene("Level1");
         }
 
         if(Input.GetKeyDown(KeyCode.Alpha2))
         {
+            Time.timeScale = 1;
             SceneManager.LoadScene("Level2");
         }
 

@@ -81,6 +81,8 @@ public class EnemyTests : World
         Assert.Equal(3, angles.Length);
         Assert.Equal(10, angles[1] - angles[0], 2);
         Assert.Equal(10, angles[2] - angles[1], 2);
+        Play.Dash(new Vector2(28, 7.3f), 4f);
+        Assert.True(Find("ShooterTier2").GetComponent<ShooterBehaviour>().deadOrAlive);
     }
 
     [Fact]
@@ -115,11 +117,14 @@ public class EnemyTests : World
         Assert.False(UIManager.damaged);
 
         GameObject toWall = Fire(2, 5, 180);
-        GameObject away = Fire(100, 100, 0);
         Play.Run(1.5f);
         Assert.False(toWall.activeSelf);
+        // The same bullet again: its age starts from zero.
+        GameObject away = Fire(100, 100, 0);
+        Assert.Same(toWall, away);
+        Play.Run(2.9f);
         Assert.True(away.activeSelf);
-        Play.Run(1.6f);
+        Play.Run(0.2f);
         Assert.False(away.activeSelf);
         Assert.Equal((Vector3)ObjectPooling.objectPoolingInstance.objectPoolPosition, away.transform.position);
     }

@@ -47,6 +47,7 @@ public class PlayerTests : World
         Assert.InRange(Player.transform.position.y, 0.29f, 0.31f);
 
         Play.Dash(new Vector2(20, 5), 3f);
+        Assert.InRange(Player.slashDamage, 130f, 145f);
         Play.Run(0.2f);
         Host.mouseDown = true;
         Play.Run(0.3f);
@@ -81,6 +82,13 @@ public class PlayerTests : World
         Play.Run(0.3f);
         Assert.Equal(5, Player.GetComponent<Animator>().GetInteger("SetPlayerAnim"));
         Assert.InRange(Player.transform.position.y, 5.4f, 5.61f);
+
+        // A side grabbed while falling past it is let go where it ends too.
+        Put(Player.gameObject, 23.4f, 0.3f);
+        Play.Dash(new Vector2(23.4f, 12), 9.5f);
+        RunUntil(() => Player.transform.position.y < 6);
+        Play.Run(0.2f);
+        Assert.True(Player.falling);
     }
 
     [Fact]
@@ -104,8 +112,10 @@ public class PlayerTests : World
         Play.Run(1f);
         Assert.Equal(2, UIManager.playerHealth);
 
+        Play.Tap(KeyCode.Escape);
         Play.Tap(KeyCode.Alpha2);
         Assert.Equal("Level2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, Time.timeScale);
         Play.Tap(KeyCode.Alpha1);
         Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }

@@ -141,6 +141,9 @@ public class ScreenTests : World
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(3, UIManager.playerHealth);
         Assert.False(Find("LosePanel").activeSelf);
+        UIManager.damaged = true;
+        Play.Step();
+        Assert.Equal(2, UIManager.playerHealth);
     }
 
     [Fact]
