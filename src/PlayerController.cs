@@ -682,11 +682,17 @@ public class PlayerController : MonoBehaviour
 
         }
 
-        // Respawn resets the UI damage flags and clears deathTime so the next death replays from
-        // the start.
+        // Respawn resets the UI damage flags, drops a charge held at death and clears deathTime so
+        // the next death replays from the start.
         if (deathTime > .8){
             
             isSlash = false;
+            playerIsCharging = false;
+            chargingTime = 0;
+            chargeParticleObj.transform.position = new Vector3(150,150,150);
+            slashParticleEffect.transform.position = new Vector3(150,150,150);
+            endPosChildSR.color = new Vector4(255,255,255,0);
+            vignetteSR.color = new Color(255, 255, 255, 0);
             transform.position = checkPointPos.transform.position;
             isControllable = true;
             UIManager.healthDamaged = false;

@@ -130,8 +130,8 @@ public class ShooterBehaviour : EnemyBehaviour
                     RaycastHit2D obstacleHit = Physics2D.Raycast(transform.position, dif.normalized, 200f, myLayerMaskObstructions);
 
                     // The slash counts only when the player is closer than the first obstruction
-                    // along the same line, so attacks through walls do nothing.
-                    if ((bool)obstacleHit && (bool)hitPlayer && obstacleHit.distance > hitPlayer.distance)
+                    // along the same line, if there is one, so attacks through walls do nothing.
+                    if ((bool)hitPlayer && (!obstacleHit || obstacleHit.distance > hitPlayer.distance))
                     {
                         PlaySound(0);
                         if (!spawnExplosion)

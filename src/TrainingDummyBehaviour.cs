@@ -62,11 +62,10 @@ public class TrainingDummyBehaviour : EnemyBehaviour
                 RaycastHit2D hitPlayer = Physics2D.Raycast(transform.position, dif.normalized, 200f, maskPlayer);
                 RaycastHit2D obstacleHit = Physics2D.Raycast(transform.position, dif.normalized, 200f, maskObstacles);
 
-                // Both rays must hit, so a slash with no obstruction anywhere within 200 units
-                // deals no damage.
-                if ((bool)obstacleHit && (bool)hitPlayer)
+                // The player ray must hit, nearer than any obstruction within 200 units.
+                if ((bool)hitPlayer)
                 {
-                    if (obstacleHit.distance > hitPlayer.distance)
+                    if (!obstacleHit || obstacleHit.distance > hitPlayer.distance)
                     {
 
                         PlaySound(0);

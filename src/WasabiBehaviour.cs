@@ -175,11 +175,11 @@ public class WasabiBehaviour : EnemyBehaviour
                 RaycastHit2D hitPlayer = Physics2D.Raycast(transform.position, dif.normalized, 200f, myLayerMaskPlayer);
                 RaycastHit2D obstacleHit = Physics2D.Raycast(transform.position, dif.normalized, 200f, myLayerMaskObstructions);
 
-                // A slash counts only when both rays hit and the player is nearer than the
+                // A slash counts only when the player ray hits and the player is nearer than any
                 // obstruction.
-                if ((bool)obstacleHit && (bool)hitPlayer)
+                if ((bool)hitPlayer)
                 {
-                    if (obstacleHit.distance > hitPlayer.distance)
+                    if (!obstacleHit || obstacleHit.distance > hitPlayer.distance)
                     {
 
 

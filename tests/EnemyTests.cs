@@ -71,6 +71,25 @@ public class EnemyTests : World
     }
 
     [Fact]
+    public void SlashRules_NothingBehindThePlayer()
+    {
+        // Room 1 without its left wall: nothing lies behind a player who dashes in from the left.
+        Start();
+        Find("WallLeft1").SetActive(false);
+        Play.Run(2.1f);
+        foreach (string name in new[] { "Shooter", "Wasabi", "TrainingDummy" })
+        {
+            Put(Find(name), 9, 0.3f);
+            Put(Player.gameObject, 3, 0.3f);
+            Play.Dash(new Vector2(10, 0.3f), 6.5f);
+            Play.Run(1f);
+        }
+        Assert.Equal(0, Left[0]);
+        Assert.Equal(3, Left[1]);
+        Assert.True(Find("TrainingDummy").GetComponent<HealthBar>().unitHealth < 300);
+    }
+
+    [Fact]
     public void Job13_Tier2ShooterFiresThree()
     {
         Start();
